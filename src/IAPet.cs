@@ -55,7 +55,7 @@ public class IAPet : MonoBehaviour
         }
 
 
-        if (Mathf.Abs(pet.velocity.x) > 0 || Mathf.Abs(pet.velocity.y) > 0)
+        if (Mathf.Abs(pet.velocity.x) > 0 || Mathf.Abs(pet.velocity.z) > 0)
         {
             anim.SetBool("Run", true);
         }
