@@ -46,15 +46,13 @@ public class Owner : MonoBehaviour
             }
             iAPet = other.GetComponent<IAPet>();
             //ha encontrado su mascota
-            if (iAPet != null && iAPet.idPet == idOwner)
+            if (iAPet != null && iAPet.idPet == idOwner && iAPet.following != IAPet.FOLLOWING.MASTER)
             {
                 iAPet.following = IAPet.FOLLOWING.MASTER;
                 iAPet.target = transform;
                 //Trascender y guardar el owner como entregado
                 StartCoroutine(Trascender(iAPet));
                 // The id is stored on contact, before the pair fades; the gallery reads this list.
-                // If the same pet enters again before it is destroyed, the id is added again and
-                // another Trascender starts.
                 GameManager.sGameManager.ownerHappy.Add(idOwner);
 
                 // Only the clip is set here; playback waits in Trascender until the pet stops.

@@ -148,6 +148,11 @@ public class Jobs
         Teleport(walk, 11, 0);
         Teleport(pet, 18, 0);
         Run(0.5f);
+        Vector3 at = pet.transform.position;
+        Teleport(pet, 30, 0);
+        Run(0.02f);
+        pet.transform.position = at;
+        Run(0.02f);
         Assert.Equal(new[] { 0 }, GameManager.sGameManager.ownerHappy);
         Assert.Equal((IAPet.FOLLOWING.MASTER, owner.transform, 0f), (pet.following, pet.target, owner.model.eulerAngles.y));
         Run(0.5f);
