@@ -64,7 +64,7 @@ public static class Scenes
             Make("HueCube", 0, 0).AddComponent<HueCube>();
         if (scene == "Gallery")
         {
-            IlustrstracionManager gallery = Make("Gallery", 0, 0).AddComponent<IlustrstracionManager>();
+            IlustracionManager gallery = Make("Gallery", 0, 0).AddComponent<IlustracionManager>();
             gallery.ilustrations = [gallery.gameObject.AddComponent<Image>(), gallery.gameObject.AddComponent<Image>()];
             gallery.ilustracionesSprite = [new Sprite { name = "owner0" }, new Sprite { name = "owner1" }];
         }
@@ -142,7 +142,7 @@ public static class Scenes
                     + $" pet {pet.idPet} {pet.model.position} Found {pet.anim.GetBool("Found")}";
             text += $" | ownerHappy [{string.Join(", ", GameManager.sGameManager.ownerHappy)}]";
         }
-        if (FindObjectOfType<IlustrstracionManager>() is { } gallery)
+        if (FindObjectOfType<IlustracionManager>() is { } gallery)
             text += " gallery" + string.Concat(gallery.ilustrations.Select(i => $" {i.sprite?.name ?? "none"} {i.color}"));
         if (FindObjectOfType<pb_Object>() is { } cube)
             text += " cube" + string.Concat(cube.sharedIndices.Select(s => $" {cube.meshColors[s.array[0]]}"));

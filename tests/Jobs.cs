@@ -184,7 +184,7 @@ public class Jobs
         GameManager.sGameManager.ownerHappy.Add(1);
         SceneManager.LoadScene("Gallery");
         Run(0.02f);
-        IlustrstracionManager gallery = FindObjectOfType<IlustrstracionManager>();
+        IlustracionManager gallery = FindObjectOfType<IlustracionManager>();
         Assert.Equal((Color.black, gallery.ilustracionesSprite[1], Color.white),
             (gallery.ilustrations[0].color, gallery.ilustrations[1].sprite, gallery.ilustrations[1].color));
     }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class IlustrstracionManager : MonoBehaviour
+public class IlustracionManager : MonoBehaviour
 {
     public List<Image> ilustrations;
     public List<Sprite> ilustracionesSprite;
