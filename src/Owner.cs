@@ -86,7 +86,7 @@ public class Owner : MonoBehaviour
         while(!ending)
         {
             // Integer Random.Range excludes the maximum, so waits are 3, 4 or 5 seconds.
-            yield return new WaitForSeconds((float)Random.Range(3, 6));
+            yield return new WaitForSeconds(Random.Range(3, 6));
             if(izquierda)
             {
                 model.DOLocalRotate(Vector3.up * 0, 0.2f);

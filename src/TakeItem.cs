@@ -73,8 +73,8 @@ public class TakeItem : MonoBehaviour
     {
         source.clip = pick;
         source.Play();
-        itemTransform.transform.SetParent(posItem);
-        itemTransform.transform.localPosition = Vector3.zero;
+        itemTransform.SetParent(posItem);
+        itemTransform.localPosition = Vector3.zero;
         movement.haveItem = true;
         withItem = true;
         // Dims the hint to a quarter rather than hiding it, because the same button can still drop
@@ -86,10 +86,10 @@ public class TakeItem : MonoBehaviour
     {
         source.clip = drop;
         source.Play();
-        itemTransform.transform.SetParent(null);
+        itemTransform.SetParent(null);
         // Released at world height 1.5 while keeping its current x and z, e.g. held at (3, 0.8, 7)
         // lands at (3, 1.5, 7).
-        itemTransform.transform.position = new Vector3(itemTransform.position.x, 1.5f, itemTransform.position.z);
+        itemTransform.position = new Vector3(itemTransform.position.x, 1.5f, itemTransform.position.z);
         movement.haveItem = false;
         withItem = false;
         info.DOFade(1f, .5f);

@@ -20,7 +20,7 @@ namespace ProBuilder2.Examples
 			Color[] c = new Color[dc];
 
 			for(int i = 0; i < dc; i++)
-				c[i] = HSVtoRGB( (float)i/(float)dc * 360f, 1f, 1f );
+				c[i] = HSVtoRGB( (float)i/dc * 360f, 1f, 1f );
 
 			Color[] cols = pb.colors;
 
